@@ -1,0 +1,10 @@
+/// <summary>
+/// Регуляция сериализации внутренних элементов
+/// </summary>
+public interface IControlSerializationEx : IControlSerialization 
+{
+	/// <summary>
+	/// Adds a whole-object choice on top of the per-element ShouldSave check.
+	/// </summary>
+	bool ShouldSaveWholeObject();
+}
