@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using OBTARO.TowerBoxing.Data.AnalyticsData;
+using OBTARO.TowerBoxing.Data;
 using OBTARO.TowerBoxing.Data.PlayerData;
 using OBTARO.TowerBoxing.Localisation;
 using OBTARO.TowerBoxing.Settings;

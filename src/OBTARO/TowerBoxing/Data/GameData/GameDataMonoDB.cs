@@ -5,7 +5,6 @@ using Tortavel.ToolKit;
 using UnityEngine;
 
 using OBTARO.TowerBoxing.Data;
-using OBTARO.TowerBoxing.Data.Xml;
 using OBTARO.TowerBoxing.Gameplay.Models;
 
 namespace OBTARO.TowerBoxing.Data.GameData

@@ -5,7 +5,6 @@ using Tortavel.ToolKit.Data;
 using Tortavel.ToolKit.Data.Adapters;
 
 using OBTARO.TowerBoxing.Gameplay.Models;
-using OBTARO.TowerBoxing.Gameplay.Skins;
 using OBTARO.TowerBoxing.Localisation;
 
 namespace OBTARO.TowerBoxing.Data.PlayerData

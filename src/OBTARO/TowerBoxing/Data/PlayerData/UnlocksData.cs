@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using OBTARO.TowerBoxing.Gameplay.Models;
 using UnityEngine;
-using UnityToolkit.Serialization;
 using Tortavel.ToolKit;
 using Tortavel.ToolKit.API;
 using OBTARO.TowerBoxing.Settings;

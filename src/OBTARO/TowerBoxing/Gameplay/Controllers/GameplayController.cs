@@ -1,5 +1,5 @@
 using OBTARO.TowerBoxing.Data;
-using OBTARO.TowerBoxing.Data.AnalyticsData;
+using static OBTARO.TowerBoxing.Data.AnalyticsData;
 using OBTARO.TowerBoxing.Data.GameData;
 using OBTARO.TowerBoxing.Data.PlayerData;
 using OBTARO.TowerBoxing.Gameplay.Models;
@@ -377,7 +377,7 @@ namespace OBTARO.TowerBoxing.Gameplay.Controllers
 			{
 				switch (item.Type)
 				{
-				case StoreItemType.CoinsBag:
+				case StoreItemType.CoinsPack:
 					// Only the coins bag grants anything here; other item types and failed
 					// purchases do nothing.
 					SimpleSingleton<APIManager>.Instance.Analytics.LogCustomEvent(CustomEvents.FinishCoinsPurchase, "coins_amount", GameplaySettings.CoinsBag.ToString());

@@ -18,6 +18,7 @@ namespace OBTARO.TowerBoxing.Gameplay.Models
 		Penthouse = 9,
 		Flappywings = 10,
 		Goggle = 11,
-		Armored = 12
+		Armored = 12,
+		Empire = 13
 	}
 }

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using OBTARO.TowerBoxing.Gameplay;
-using OBTARO.TowerBoxing.Gameplay.Configs;
-using OBTARO.TowerBoxing.Gameplay.Enums;
 
 namespace OBTARO.TowerBoxing.Gameplay.Views
 {
