@@ -1,4 +1,4 @@
-// The stand-in's own frame driver (not a Unity API): keeps the live objects, runs one frame, destroys what was queued.
+// Stand-in for the Unity player's frame loop (UnityEngine); EngineLoop is the stand-in's own driver, not a Unity API.
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,5 @@
-// The stand-in's own scene loading helper (not a Unity API): what a scene file would have set, minus the art,
-// is a blank placeholder of the declared type for every still-null serialized reference.
+// Stand-in for Unity's scene loading (UnityEngine); SceneLoader is the stand-in's own helper, not a Unity API:
+// what a scene file would have set, minus the art, is a blank placeholder of the declared type.
 using System;
 using System.Collections;
 using System.Collections.Generic;
