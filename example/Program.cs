@@ -114,8 +114,10 @@ namespace OBTARO.TowerBoxing.Example
 				return parts[0] + " has no method " + parts[1];
 
 			UIButton button;
-			if (Scene.Buttons.TryGetValue(target, out button) && (!button.gameObject.activeInHierarchy || !button.isEnabled))
-				Console.WriteLine("[button] " + button.name + (button.isEnabled ? " is not on the screen" : " is disabled"));
+			if (Scene.Buttons.TryGetValue(target, out button) && (!Scene.OnScreen(button) || !button.isEnabled))
+			{
+				Console.WriteLine("[button] " + button.name + (Scene.OnScreen(button) ? " is disabled" : " is not on the screen"));
+			}
 			else
 			{
 				if (UICamera.ignoreAllEvents)
