@@ -1,5 +1,5 @@
 // Stand-in for the Chartboost ads plug-in (Chartboost, ChartboostManager); not the ad network.
-// Showing prints a placeholder ad and dismisses it at once.
+// Showing prints a placeholder ad and dismisses it two seconds later.
 using System;
 
 public static class Chartboost
@@ -29,8 +29,11 @@ public static class Chartboost
 			return;
 		}
 		Console.WriteLine("[ad] Chartboost: " + location);
-		Console.WriteLine("[ad] Chartboost: " + location + " closed");
-		if (dismissed != null) dismissed(location);
+		UnityEngine.EngineLoop.After(2f, () =>
+		{
+			Console.WriteLine("[ad] Chartboost: " + location + " closed");
+			if (dismissed != null) dismissed(location);
+		});
 	}
 }
 

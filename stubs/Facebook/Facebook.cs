@@ -39,9 +39,12 @@ public static class Facebook
 			if (FacebookManager.postFailedEvent != null) FacebookManager.postFailedEvent("not logged in");
 			return;
 		}
-		Posts.Add(message);
-		Console.WriteLine("[post] Facebook: " + message);
-		if (FacebookManager.postSucceededEvent != null) FacebookManager.postSucceededEvent();
+		UnityEngine.EngineLoop.After(1f, () =>
+		{
+			Posts.Add(message);
+			Console.WriteLine("[post] Facebook: " + message + " " + link);
+			if (FacebookManager.postSucceededEvent != null) FacebookManager.postSucceededEvent();
+		});
 	}
 }
 

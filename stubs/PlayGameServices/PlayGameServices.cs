@@ -56,8 +56,11 @@ public static class PlayGameServices
 			if (GPGManager.finishedSharingEvent != null) GPGManager.finishedSharingEvent("not signed in");
 			return;
 		}
-		Console.WriteLine("[post] Google+: " + text);
-		if (GPGManager.finishedSharingEvent != null) GPGManager.finishedSharingEvent(null);
+		UnityEngine.EngineLoop.After(1f, () =>
+		{
+			Console.WriteLine("[post] Google+: " + text + " " + url);
+			if (GPGManager.finishedSharingEvent != null) GPGManager.finishedSharingEvent(null);
+		});
 	}
 }
 

@@ -39,9 +39,12 @@ public static class Twitter
 			if (TwitterManager.postFailedEvent != null) TwitterManager.postFailedEvent("not logged in");
 			return;
 		}
-		Posts.Add(status);
-		Console.WriteLine("[post] Twitter: " + status);
-		if (TwitterManager.postSucceededEvent != null) TwitterManager.postSucceededEvent();
+		UnityEngine.EngineLoop.After(1f, () =>
+		{
+			Posts.Add(status);
+			Console.WriteLine("[post] Twitter: " + status);
+			if (TwitterManager.postSucceededEvent != null) TwitterManager.postSucceededEvent();
+		});
 	}
 }
 

@@ -10,6 +10,7 @@ namespace UnityEngine
 		private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		private static readonly List<Rigidbody2D> bodies = new List<Rigidbody2D>();
 		private static readonly List<Object> destroyQueue = new List<Object>();
+		private static readonly List<KeyValuePair<double, Action>> later = new List<KeyValuePair<double, Action>>();
 		internal static double now;
 
 		internal static void Register(GameObject go)
@@ -75,6 +76,11 @@ namespace UnityEngine
 				}
 			}
 			Send("Update");
+			foreach (KeyValuePair<double, Action> answer in later.FindAll(a => a.Key <= now))
+			{
+				later.Remove(answer);
+				answer.Value();
+			}
 			Coroutines.Step();
 			Send("LateUpdate");
 			FlushDestroyQueue();
@@ -162,6 +168,12 @@ namespace UnityEngine
 			}
 		}
 
+		// For the service stand-ins: an answer that arrives from outside the given seconds later.
+		public static void After(float seconds, Action answer)
+		{
+			later.Add(new KeyValuePair<double, Action>(now + seconds, answer));
+		}
+
 		// Destroys every object (their OnDestroy runs) and resets time, input and the quit request.
 		public static void Clear()
 		{
@@ -180,6 +192,7 @@ namespace UnityEngine
 			behaviours.Clear();
 			bodies.Clear();
 			destroyQueue.Clear();
+			later.Clear();
 			Coroutines.Clear();
 			now = 0;
 			Time.deltaTime = 0f;

@@ -1,5 +1,5 @@
 // Stand-in for the Upsight ads plug-in (Upsight, UpsightManager, UpsightLogLevel); not the ad network.
-// A content request shows a placeholder ad (printed) and dismisses it at once.
+// A content request shows a placeholder ad (printed) and dismisses it two seconds later.
 using System;
 using System.Collections.Generic;
 
@@ -44,8 +44,11 @@ public static class Upsight
 		UpsightManager.Raise(UpsightManager.contentWillDisplayEvent, placementID);
 		Console.WriteLine("[ad] Upsight: " + placementID);
 		UpsightManager.Raise(UpsightManager.contentDidDisplayEvent, placementID);
-		Console.WriteLine("[ad] Upsight: " + placementID + " closed");
-		if (UpsightManager.contentDismissedEvent != null) UpsightManager.contentDismissedEvent(placementID, "closed");
+		UnityEngine.EngineLoop.After(2f, () =>
+		{
+			Console.WriteLine("[ad] Upsight: " + placementID + " closed");
+			if (UpsightManager.contentDismissedEvent != null) UpsightManager.contentDismissedEvent(placementID, "closed");
+		});
 	}
 }
 
