@@ -27,9 +27,9 @@ namespace OBTARO.TowerBoxing.Gameplay.Views
 			float offsetY = spritePieceHeight * (sides - 1) * 0.5f;
 			Point location = MathHelper.PieceLocation(piecesNumber, piece);
 
-			// Row index comes from location.x and column from location.y; the offsets centre the
-			// grid, e.g. 3 sides gives pieces at -1, 0 and +1 widths.
-			transform.localPosition = new Vector3(location.y * spritePieceWidth - offsetX, location.x * spritePieceHeight - offsetY, 0.0f);
+			// Column comes from location.x and row from location.y, as the piece's UV cell; the
+			// offsets centre the grid, e.g. 3 sides gives pieces at -1, 0 and +1 widths.
+			transform.localPosition = new Vector3(location.x * spritePieceWidth - offsetX, location.y * spritePieceHeight - offsetY, 0.0f);
 			
 			_sprite = tk2dSpritePiece.AddComponent(gameObject, baseSprite.Collection, baseSprite.spriteId, piecesNumber, piece);
 			_sprite.SortingOrder = baseSprite.SortingOrder + 1;
