@@ -504,7 +504,11 @@ namespace TowerBoxingTests
 				Assert.DoesNotContain("UnlockAchievement", output);
 				Assert.DoesNotContain("[gpg] achievement", output);
 			}
-			Assert.Contains(achievement, Save(folder).GetProperty("_unlocks").GetProperty("_unlocks").EnumerateArray().Select(e => e.GetString()));
+			JsonElement unlocks = Save(folder).GetProperty("_unlocks");
+			Assert.Contains(achievement, unlocks.GetProperty("_unlocks").EnumerateArray().Select(e => e.GetString()));
+			// Every floor knocked down counts towards the block achievements.
+			int floors = unlocks.GetProperty("_blocksDestroyed").GetProperty("Generic").GetInt32();
+			Assert.True(floors > 0 && floors >= Save(folder).GetProperty("_totalScore").GetInt32());
 			Assert.Contains("[gpg] achievement unlocked: " + achievement, Run(folder, "wait 3", GooglePlus));
 		}
 

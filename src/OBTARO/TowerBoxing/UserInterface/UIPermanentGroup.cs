@@ -84,7 +84,7 @@ namespace OBTARO.TowerBoxing.UserInterface
 				this._floatingLabels.Add(label);
 				
 				float timer = 2.5f;
-				TweenPosition.Begin(label.gameObject, timer, label.transform.position + Vector3.down * 20f);
+				TweenPosition.Begin(label.gameObject, timer, label.transform.localPosition + Vector3.down * 20f);
 				TweenScale.Begin(label.gameObject, timer * 0.3f, Vector3.one);
 				TweenAlpha tAlpha = TweenAlpha.Begin(label.gameObject, timer * 0.25f, 0f);
 				// Fades out over the last quarter, starting at 75% of the float time.

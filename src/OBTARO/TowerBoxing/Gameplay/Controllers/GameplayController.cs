@@ -183,6 +183,7 @@ namespace OBTARO.TowerBoxing.Gameplay.Controllers
 						MasterAudio.PlaySound(AudioLibrary.Instance.SoundHitFloor);
 
 					_buildingView.RemoveBlock(block.ID, direction, block.Special);
+					PlayerDataManager.Instance.RegisterBlockDestruction(block.Type);
 					attacked = true;
 					block = null;
 				}
