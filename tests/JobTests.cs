@@ -347,15 +347,20 @@ namespace TowerBoxingTests
 		public void OptionsMuteAndLanguageLastAcrossLaunchesAndCreditsShowTheVersion()
 		{
 			string folder = Folder();
-			string output = Run(folder, "wait 2", Options, Language, "click UIGameplayController.OnMuteMusicOptionsButtonClick",
+			string output = Run(folder, "wait 2", Shop, "click UIGameplayController.HideShop", Options, Language, "click UIGameplayController.OnMuteMusicOptionsButtonClick",
 				"click UIGameplayController.OnMuteSoundOptionsButtonClick", "click UIGameplayController.OnCreditsButtonClick");
 			Assert.Contains("[ui] UIOptionsGroup: Caption=\"Optionen\" [icon_sound_on] [icon_music_on] [flag_de]", output);
 			Assert.Contains("[ui] UIOptionsGroup: Caption=\"Optionen\" [icon_sound_off] [icon_music_off] [flag_de]", output);
 			Assert.Matches(@"\[ui\] UICreditsGroup: Version=""v\d+\.\d+\.\d+ \(\d+\)""", output);
+			string name = Regex.Match(output, @"UICharacterShopGroup: (Name=""[^""]+"")").Groups[1].Value;
 
 			using (Game game = new Game(folder))
 			{
 				game.Do("wait 3");
+				// The shop's names follow the language too.
+				string shop = game.Do(Shop, "click UIGameplayController.HideShop");
+				Assert.Contains("UICharacterShopGroup: Name=", shop);
+				Assert.DoesNotContain(name, shop);
 				Assert.Contains("Caption=\"Optionen\" [icon_sound_off] [icon_music_off] [flag_de]", game.Do(Options));
 				foreach (string flag in new[] { "fr", "it", "es", "pt" })
 					Assert.Contains("[flag_" + flag + "]", game.Do(Language));
