@@ -1,5 +1,8 @@
-// The store through the game: the billing stand-in answers unpaid, and only a paid purchase grants the coin bag.
+// The services through the game: the billing stand-in answers unpaid, and only a paid purchase grants the coin bag;
+// adverts take turns between the networks that GlobalSettings chose.
+using System;
 using System.Collections.Generic;
+using System.IO;
 using OBTARO.TowerBoxing;
 using OBTARO.TowerBoxing.Data.PlayerData;
 using OBTARO.TowerBoxing.Gameplay.Controllers;
@@ -30,7 +33,7 @@ namespace TowerBoxingTests
 			EngineLoop.Step(1f / 60f);
 
 			List<bool> answers = new List<bool>();
-			System.Action<StoreItem, bool> listener = (item, paid) => answers.Add(paid);
+			Action<StoreItem, bool> listener = (item, paid) => answers.Add(paid);
 			APIManager.Instance.Store.PurchaseProcessFinished += listener;
 			try
 			{
@@ -51,6 +54,37 @@ namespace TowerBoxingTests
 				APIManager.Instance.Store.PurchaseProcessFinished -= listener;
 				EngineLoop.Clear();
 			}
+		}
+
+		[Fact]
+		public void AdvertsTakeTurnsBetweenTheNetworksAndEachOpensBeforeItCloses()
+		{
+			EngineLoop.Clear();
+			GlobalSettings.Instance.Init();
+			List<string> events = new List<string>();
+			Action opened = () => events.Add("open"), closed = () => events.Add("close");
+			APIManager.Instance.InterstitialsAds.InterstitialOpened += opened;
+			APIManager.Instance.InterstitialsAds.InterstitialClosed += closed;
+			TextWriter console = Console.Out;
+			StringWriter shown = new StringWriter();
+			Console.SetOut(shown);
+			try
+			{
+				APIManager.Instance.InterstitialsAds.ShowBetweenLevelAd();
+				APIManager.Instance.InterstitialsAds.ShowBetweenLevelAd();
+				for (int i = 0; i < 180; i++)
+					EngineLoop.Step(1f / 60f);
+			}
+			finally
+			{
+				Console.SetOut(console);
+				APIManager.Instance.InterstitialsAds.InterstitialOpened -= opened;
+				APIManager.Instance.InterstitialsAds.InterstitialClosed -= closed;
+				EngineLoop.Clear();
+			}
+			Assert.Equal(new List<string> { "open", "open", "close", "close" }, events);
+			Assert.Contains("[ad] Upsight: postlevel_intersticial", shown.ToString());
+			Assert.Contains("[ad] Chartboost: postlevel_intersticial", shown.ToString());
 		}
 	}
 }
