@@ -124,11 +124,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static bool Has(MonoBehaviour target, string name)
-		{
-			return Find(target.GetType(), name).Length > 0;
-		}
-
 		internal static void Send(MonoBehaviour target, string name, object value)
 		{
 			MethodInfo[] methods = Find(target.GetType(), name);
