@@ -1,5 +1,6 @@
-// Rules of the always-visible coin counter.
+// Rules of the always-visible coin counter and of localised labels.
 using System.Reflection;
+using OBTARO.TowerBoxing.Localisation;
 using OBTARO.TowerBoxing.UserInterface;
 using UnityEngine;
 using Xunit;
@@ -39,6 +40,33 @@ namespace TowerBoxingTests
 			for (int i = 0; i < 90; i++)
 				EngineLoop.Step(1f / 60f);
 			Assert.True(floating == null);
+			EngineLoop.Clear();
+		}
+
+		[Fact]
+		public void LocalisedLabelFitsFromItsOwnScaleResizesObjectsOnlyWhenAskedAndLogsAMissingLabel()
+		{
+			EngineLoop.Clear();
+			LocalisationManager manager = new LocalisationManager();
+			UILabel label = new GameObject("Title").AddComponent<UILabel>();
+			label.width = 200;
+			LocaliseLabel localise = label.gameObject.AddComponent<LocaliseLabel>();
+			localise.wordKey = "LABEL_OPTIONS";
+			localise.fitIntoWidth = true;
+			localise.widthToFitInto = 150;
+			localise.resizeGameObjects = new GameObject[0]; // as the inspector leaves it
+			localise.resizeGameObject = new GameObject("Background");
+
+			localise.Localize(manager, true);
+			localise.Localize(manager, true); // a language change localises again
+			Assert.Equal(0.75f, label.transform.localScale.x, 3);
+
+			label.width = 230; // wider text with resizeObjects off leaves the background as it is
+			localise.Localize(manager, true);
+			Assert.Equal(1f, localise.resizeGameObject.transform.localScale.x, 3);
+
+			LocaliseLabel orphan = new GameObject("Orphan").AddComponent<LocaliseLabel>();
+			Assert.Null(Record.Exception(() => orphan.Localize(manager, true)));
 			EngineLoop.Clear();
 		}
 	}

@@ -69,6 +69,7 @@ namespace OBTARO.TowerBoxing.Localisation
 
         private UILabel label;
         private float originalLabelWidth;
+        private Vector3 originalLabelScale;
 
         /// <summary>
         /// Original scales are indexed with resizeGameObjects first and resizeGameObject last, so
@@ -110,7 +111,7 @@ namespace OBTARO.TowerBoxing.Localisation
             }
 
             // With still no key, the label's object name is looked up instead.
-            string obtainedText = string.IsNullOrEmpty(finalWordKey) ? localisationManager.Get(l.name, page) : localisationManager.Get(finalWordKey, page);
+            string obtainedText = string.IsNullOrEmpty(finalWordKey) ? localisationManager.Get(name, page) : localisationManager.Get(finalWordKey, page);
 
 
             if (l != null)
@@ -119,6 +120,7 @@ namespace OBTARO.TowerBoxing.Localisation
                 if (originalLabelWidth == 0)
                 {
                     originalLabelWidth = GetLabelWidth(l);
+                    originalLabelScale = l.transform.localScale;
                 }
 
                 label = l;
@@ -152,18 +154,22 @@ namespace OBTARO.TowerBoxing.Localisation
                 FitLabelIntoLineWidth(label);
             }
 
-            ResizeGameObjects(originalLabelWidth, currentLabelWidth);
+            if (resizeObjects)
+            {
+                ResizeGameObjects(originalLabelWidth, currentLabelWidth);
+            }
         }
 
         private void FitLabelIntoLineWidth(UILabel label)
         {
             float labelCurrentWidth = GetLabelWidth(label);
+            label.transform.localScale = originalLabelScale;
 
             if (labelCurrentWidth > widthToFitInto && widthToFitInto > 0)
             {
                 float ratio = widthToFitInto / labelCurrentWidth;
-                // Scale is multiplied, not set. For example, width 200 fitted into 150 scales by
-                // 0.75.
+                // Scale is taken from the original one, so fitting again does not shrink it further.
+                // For example, width 200 fitted into 150 scales by 0.75.
                 label.transform.localScale *= ratio;
             }
         }

@@ -131,6 +131,7 @@ namespace OBTARO.TowerBoxing.Gameplay.Views
 				MasterAudio.PlaySound(SimpleSingleton<AudioLibrary>.Instance.SoundDeath, 1.0f, null, 0.5f);
 			}
 			
+			_animator.AnimationCompleted = null;
 			_animator.Play("death");
 			
 			// The death event fires after half a second whether or not the clip has finished.

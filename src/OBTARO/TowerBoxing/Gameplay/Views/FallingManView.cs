@@ -38,13 +38,13 @@ namespace OBTARO.TowerBoxing.Gameplay.Views
 
             Vector3 position = _transform.localPosition;
 
-            position += _throwDirection * Time.deltaTime;
+            position += _throwDirection * deltaTime;
             // Position is advanced before gravity reduces vertical speed, so each step uses the
             // previous velocity.
-            _throwDirection.y -= _gravity * Time.deltaTime;
+            _throwDirection.y -= _gravity * deltaTime;
 
             _transform.localPosition = position;
-            _transform.Rotate(Vector3.forward, _rotationSpeed * Time.deltaTime);
+            _transform.Rotate(Vector3.forward, _rotationSpeed * deltaTime);
 
             //Return true if falled far away and below
             return (position.y < -5f);

@@ -39,7 +39,7 @@ namespace OBTARO.TowerBoxing.Gameplay.Views
 
 		private void FlipSprite(tk2dSprite sprite) {
 			sprite.FlipX = true;
-			Vector2 pos = sprite.gameObject.transform.localPosition;
+			Vector3 pos = sprite.gameObject.transform.localPosition;
 			pos.x *= -1;
 			sprite.gameObject.transform.localPosition = pos;
 		}
