@@ -5,7 +5,7 @@ namespace OBTARO.TowerBoxing
     public class ScreenHelper
     {
         //Screen ratios
-        private static readonly float r4x3 = 1.3333334f;
+        private static readonly float r4x3 = 4f / 3f;
         private static readonly float r3x4 = 0.75f;
 
         /// <summary>

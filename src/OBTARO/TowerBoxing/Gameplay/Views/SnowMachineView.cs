@@ -44,7 +44,7 @@ namespace OBTARO.TowerBoxing.Gameplay.Views
 			// Runs about 5.3 seconds of simulation at 30 fps, so snow is already falling when
 			// first shown.
 			for(int i = 0; i < 160; i++) {
-				Draw(0.033333335f);
+				Draw(1f / 30f);
 			}
   		}
 
